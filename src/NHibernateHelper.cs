@@ -6,6 +6,8 @@ namespace ClassLibrary1
     {
         private static ISessionFactory _sessionFactory;
 
+        public static FluentNHibernate.Cfg.Db.IPersistenceConfigurer Database { get; set; }
+
         /// <summary>
         /// Built lazily on first use; this check is not locked, so two threads arriving at once may
         /// each build a factory.
@@ -24,7 +26,7 @@ namespace ClassLibrary1
         private static void InitializeSessionFactory()
         {
             _sessionFactory = FluentNHibernate.Cfg.Fluently.Configure()
-                .Database(FluentNHibernate.Cfg.Db.MsSqlConfiguration.MsSql7
+                .Database(Database ?? FluentNHibernate.Cfg.Db.MsSqlConfiguration.MsSql7
                  .ConnectionString(
                  @"Server=(local);initial catalog=MTScada;
 		user=<user>;password=<password>;")
