@@ -61,8 +61,7 @@ namespace ClassLibrary1
             using (var session = NHibernateHelper.OpenSession())
             using (var transaction = session.BeginTransaction())
             {
-                // Any exception is swallowed, so a failure leaves no changes committed and no sign
-                // to the caller.
+                // On any exception nothing is committed and the exception is passed on to the caller.
                 try
                 {
                     // Pytanie o liczbę wierszy z tabeli CompleteOneTest
@@ -70,7 +69,7 @@ namespace ClassLibrary1
                     for (int i = 0; i < num; i++)
                     {
                         // Przypisanie wyszukanego testu (z odpowiednim Id) do obiektu 
-                        var x = session.Query<CompleteOneTest>().Where(c => c.Id == i + 1).First();
+                        var x = session.Query<CompleteOneTest>().OrderBy(c => c.Id).Skip(i).First();
                         // Zmiana
                         for (int j = 0; j < x.SingleTest.Count; j++)
                         {
@@ -86,7 +85,7 @@ namespace ClassLibrary1
                 }
                 catch (Exception)
                 {
-
+                    throw;
                 }
 
             }

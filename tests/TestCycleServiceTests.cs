@@ -40,6 +40,23 @@ namespace ClassLibrary1
             }
         }
 
+        [Fact]
+        public void LoadDataPassesOnADatabaseError()
+        {
+            using (var session = NHibernateHelper.OpenSession())
+            {
+                session.CreateSQLQuery("RENAME TABLE CompleteOneTest TO CompleteOneTestAway").ExecuteUpdate();
+                try
+                {
+                    Assert.ThrowsAny<System.Exception>(() => new TestCycleService().LoadData(1));
+                }
+                finally
+                {
+                    session.CreateSQLQuery("RENAME TABLE CompleteOneTestAway TO CompleteOneTest").ExecuteUpdate();
+                }
+            }
+        }
+
         private static string[] Doors(CompleteOneTest run)
         {
             return run.SingleTest.OrderBy(c => c.Id).Select(c => c.DoorOpeningTime + "/" + c.DoorClosingTime).ToArray();
