@@ -18,7 +18,7 @@ namespace ClassLibrary1
         public virtual Int32 VlowValveOpeningTime { get; set; }
         public virtual Double VlowValveOpeningTimeDeviation { get; set; }
         public virtual Int32 VlowValveClosingTime { get; set; }
-        public virtual Double VlowValveClosingTimeDevation { get; set; }
+        public virtual Double VlowValveClosingTimeDeviation { get; set; }
 
         // Pole pozwalające na odwołanie do klasy CompleteOneTest, tak żeby można było się
         // poruszać
