@@ -69,16 +69,16 @@ namespace ClassLibrary1
                     for (int i = 0; i < num; i++)
                     {
                         // Przypisanie wyszukanego testu (z odpowiednim Id) do obiektu 
-                        var x = session.Query<CompleteOneTest>().OrderBy(c => c.Id).Skip(i).First();
+                        var completeTest = session.Query<CompleteOneTest>().OrderBy(c => c.Id).Skip(i).First();
                         // Zmiana
-                        for (int j = 0; j < x.SingleTest.Count; j++)
+                        for (int j = 0; j < completeTest.SingleTest.Count; j++)
                         {
-                            x.SingleTest[j].VlowValveClosingTime = 3;
-                            x.SingleTest[j].VlowValveOpeningTime = 3;
+                            completeTest.SingleTest[j].VlowValveClosingTime = 3;
+                            completeTest.SingleTest[j].VlowValveOpeningTime = 3;
                         }
                         // Objects loaded in this session are already tracked, so changes are
                         // flushed on commit regardless of this call.
-                        session.SaveOrUpdate(x);
+                        session.SaveOrUpdate(completeTest);
                     }
                     transaction.Commit();
 
